@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Build;
 
 public class SceneryTests : Scene {
 	static Texture[] textures = Enumerable.Range(0, 4).Select(i => new Texture { name = "frame" + i }).ToArray();

@@ -52,7 +52,7 @@ namespace UnityEngine {
 		}
 
 		static GameObject Clone(GameObject src, Dictionary<Object, Object> map) {
-			var go = new GameObject(src.name, false);
+			var go = new GameObject(src.name);
 			go.tag = src.tag;
 			go.layer = src.layer;
 			go.activeSelf = src.activeSelf;
@@ -112,13 +112,10 @@ namespace UnityEngine {
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject(string name) : this(name, true) { }
-		internal GameObject(string name, bool withTransform) {
+		public GameObject(string name) {
 			this.name = name;
 			Engine.objects.Add(this);
-			if (withTransform) {
-				Attach(new Transform());
-			}
+			Attach(new Transform());
 		}
 
 		public bool active {
