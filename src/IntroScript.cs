@@ -72,8 +72,8 @@ public class IntroScript : MonoBehaviour {
 				StartCoroutine(camSwitch(5.5f, cameraT, cam2));
 				StartCoroutine(crash());
 				StartCoroutine(fadeOut());
-				Object.Destroy (clickHere.transform.parent);
-				Object.Destroy (clickExit.transform.parent);
+				Object.Destroy (clickHere.transform.parent.gameObject);
+				Object.Destroy (clickExit.transform.parent.gameObject);
 				Screen.showCursor = false;
 				// Clearing fade makes this setup run once; fadeOut sets it again later.
 				fade = false;

@@ -51,7 +51,7 @@ public class Logo : MonoBehaviour {
 			Application.LoadLevel ("Menu");
 		}
 		else {
-			Object.Destroy (transform.parent);
+			Object.Destroy (transform.parent.gameObject);
 		}
 	}
 }
