@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Build;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -28,9 +29,23 @@ public abstract class Scene {
 	/// <summary>Puts the mouse over a point through the main camera's projection.</summary>
 	protected static void Point(Vector3 at) { Input.mousePosition = Camera.main.WorldToScreenPoint(at); }
 
+	/// <summary>The opening level with the debug cursor, which the player's Mouse steers.</summary>
+	protected static GameObject CursorLevel() {
+		Levels.L01();
+		Find("moveArea").GetComponent<CameraSwitchTrigger>().Debug = true;
+		Frames(2);
+		return Find("Cursor_prefab(Clone)");
+	}
+
+	protected static void Click(Vector3 at) {
+		Point(at);
+		Press("Fire1");
+	}
+
 	protected static void Press(params string[] buttons) {
 		Input.SetButtons(buttons);
 		Frames(1);
 		Input.SetButtons();
+		Frames(1);
 	}
 }
