@@ -27,10 +27,8 @@ public static class Levels {
 		Add<MeshRenderer>(credits);
 		Add<Logo>(credits).credits = true;
 		Prefab("Credits", credits);
-		Add<ParticleEmitter>(Obj("Twinkle"));
-		Prefab("Twinkle", GameObject.Find("Twinkle"));
-		Add<ParticleEmitter>(Obj("Stone_particle"));
-		Prefab("Stone_particle", GameObject.Find("Stone_particle"));
+		Prefab("Twinkle", Add<ParticleEmitter>(Obj("Twinkle")).gameObject);
+		Prefab("Stone_particle", Add<ParticleEmitter>(Obj("Stone_particle")).gameObject);
 		GameObject block = Obj("Movable_prefab", default, null, "Movable");
 		Box(block, V(1, 1, 1));
 		Add<Rigidbody>(block);
@@ -42,8 +40,9 @@ public static class Levels {
 		Add<Rigidbody>(rock);
 		Add<RockPhysics>(rock);
 		Prefab("Rock_physics", rock);
-		Add<AudioSource>(Obj("Ambient_cave")).clip = Sound("cave", 60);
-		Prefab("Ambient_cave", GameObject.Find("Ambient_cave"));
+		AudioSource cave = Add<AudioSource>(Obj("Ambient_cave"));
+		cave.clip = Sound("cave", 60);
+		Prefab("Ambient_cave", cave.gameObject);
 	}
 
 	static void Prefab(string name, GameObject go) { Engine.AddPrefab("_Prefabs/" + name, go); }

@@ -64,10 +64,7 @@ namespace UnityEngine {
 	public class Mesh : Object {
 		List<int[]> subMeshes = new List<int[]> { new int[0] };
 		public Vector3[] normals = new Vector3[0];
-		public int subMeshCount {
-			get { return subMeshes.Count; }
-			set { while (subMeshes.Count < value) subMeshes.Add(new int[0]); }
-		}
+		public int subMeshCount { get { return subMeshes.Count; } }
 		public int[] GetTriangles(int submesh) { return (int[])subMeshes[submesh].Clone(); }
 		public void SetTriangles(int[] triangles, int submesh) { subMeshes[submesh] = (int[])triangles.Clone(); }
 	}

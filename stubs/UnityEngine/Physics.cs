@@ -201,8 +201,7 @@ namespace UnityEngine {
 			for (int i = 0; i < all.Count; i++) {
 				for (int j = i + 1; j < all.Count; j++) {
 					Collider a = all[i], b = all[j];
-					GameObject ba = a.body, bb = b.body;
-					if ((a.isTrigger || b.isTrigger) && (ba != null || bb != null) && ba != bb && a.box.Overlaps(b.box)) {
+					if ((a.isTrigger || b.isTrigger) && (a.body != null || b.body != null) && a.box.Overlaps(b.box)) {
 						now.Add(Tuple.Create(a, b));
 					}
 				}
