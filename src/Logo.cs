@@ -3,7 +3,7 @@ using System.Collections;
 
 /// <summary>
 /// Fades in over 4 s (factor t * 0.25). Once fully opaque it waits 4.5 s, then fades out. At 18.5 s
-/// it loads Menu if credits is set, otherwise it destroys itself.
+/// it loads Menu if credits is set, otherwise it destroys its parent object.
 /// </summary>
 public class Logo : MonoBehaviour {
 	float t;
