@@ -59,12 +59,11 @@ namespace UnityEngine {
 
 	public class CharacterController : Collider {
 		public float height = 2, radius = 0.5f;
-		public Vector3 center;
 		public CollisionFlags collisionFlags;
 		public bool isGrounded { get { return (collisionFlags & CollisionFlags.Below) != 0; } }
 
 		internal override Box box {
-			get { return new Box(transform.position + center, new Vector3(radius * 2, height, radius * 2)); }
+			get { return new Box(transform.position, new Vector3(radius * 2, height, radius * 2)); }
 		}
 
 		/// <summary>Moves axis by axis, stopping against solid boxes; each one touched gets OnControllerColliderHit.</summary>
