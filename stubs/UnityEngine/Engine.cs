@@ -61,8 +61,8 @@ namespace UnityEngine {
 			foreach (MonoBehaviour b in behaviours.ToList()) {
 				AwakeNow(b);
 			}
-			foreach (MonoBehaviour b in Running(false)) {
-				if (b.awoken && !b.started && b.enabled && b.gameObject.live) {
+			foreach (MonoBehaviour b in behaviours.ToList()) {
+				if (b.awoken && !b.started && b.enabled && !b.destroyed && b.gameObject.live) {
 					b.started = true;
 					Call(b, "Start", null);
 				}
@@ -121,17 +121,13 @@ namespace UnityEngine {
 			Random.rng = new System.Random(1);
 		}
 
-		static IEnumerable<MonoBehaviour> Running(bool enabledOnly) {
-			return behaviours.ToList().Where(b => !b.destroyed && b.gameObject.live && b.awoken && (!enabledOnly || b.enabled && b.started));
-		}
-
 		internal static IEnumerable<T> Components<T>() where T : Component {
 			return objects.ToList().Where(o => o.live).SelectMany(o => o.components.OfType<T>().ToList()).Where(c => !c.destroyed);
 		}
 
 		static void Message(string name) {
-			foreach (MonoBehaviour b in Running(true)) {
-				if (!b.destroyed && b.enabled && b.gameObject.live) {
+			foreach (MonoBehaviour b in behaviours.ToList()) {
+				if (b.started && b.enabled && !b.destroyed && b.gameObject.live) {
 					Call(b, name, null);
 				}
 			}
