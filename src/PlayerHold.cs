@@ -13,7 +13,7 @@ public class PlayerHold : MonoBehaviour {
 	}
 	
 	private void OnTriggerExit(Collider other) {
-		if (other.gameObject.tag == "Movable" || other.gameObject.tag == "Both" && other.transform == objectInTrigger) {
+		if ((other.gameObject.tag == "Movable" || other.gameObject.tag == "Both") && other.transform == objectInTrigger) {
 			objectInTrigger = null;
 		}
 	}

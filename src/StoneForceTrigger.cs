@@ -7,8 +7,8 @@ public class StoneForceTrigger : MonoBehaviour {
     public float power;
 	
     /// <summary>
-    /// The Movable component is cached on entry; the stay and exit handlers use this cached
-    /// reference rather than the colliding object's own.
+    /// The Movable component is cached on entry; the stay and exit handlers use the colliding
+    /// object's own, so each block's particles follow that block.
     /// </summary>
     void OnTriggerEnter(Collider other)
     {
@@ -32,9 +32,9 @@ public class StoneForceTrigger : MonoBehaviour {
                 other.rigidbody.AddForce(transform.forward * 10);
 
             }
-            if (!stoneScript.partParticle.emit)
+            if (!other.GetComponent<Movable>().partParticle.emit)
             {
-                stoneScript.partParticle.emit = true;
+                other.GetComponent<Movable>().partParticle.emit = true;
             }
         }
     }
@@ -42,9 +42,9 @@ public class StoneForceTrigger : MonoBehaviour {
     {
         if (other.collider.tag == "Movable")
         {
-            if (stoneScript.partParticle.emit)
+            if (other.GetComponent<Movable>().partParticle.emit)
             {
-                stoneScript.partParticle.emit = false;
+                other.GetComponent<Movable>().partParticle.emit = false;
             }
         }
     }

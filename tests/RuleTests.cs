@@ -105,4 +105,35 @@ public class RuleTests : Scene {
 		Assert.False(globe.redDone);
 		Assert.Equal("Movable", part.tag);
 	}
+	[Fact]
+	public void WithTwoBlocksTheHitboxKeepsTheOneInReachAndThePushSwitchesOnlyTheLeavingOnesParticles() {
+		Levels.L01();
+		Transform player = Find("Player").transform, hitbox = Find("Hitbox_player").transform;
+		Block(V(-9, 1.5f));
+		GameObject second = Block(V(-6, 1.5f));
+		Frames(2);
+		Press("Use");
+		player.position = V(-7, 1);
+		Frames(1);
+		Press("Use");
+		Press("Use");
+		Assert.Same(hitbox, second.transform.parent);
+		player.position = V(-3, 1);
+		Frames(1);
+		Press("Use");
+		Press("Use");
+		Assert.Same(hitbox, second.transform.parent);
+
+		GameObject push = Obj("StoneForcePush", V(20, 5));
+		push.transform.rotation = Quaternion.Euler(0, 90, 0);
+		Box(push, V(4, 4, 4), true);
+		Add<StoneForceTrigger>(push);
+		GameObject leaving = Block(V(20, 5));
+		Frames(2);
+		GameObject staying = Block(V(19, 5));
+		Run(0.75f);
+		Assert.True(leaving.transform.position.x > 22.25f && staying.transform.position.x < 21.75f);
+		Assert.False(leaving.GetComponent<Movable>().partParticle.emit);
+		Assert.True(staying.GetComponent<Movable>().partParticle.emit);
+	}
 }

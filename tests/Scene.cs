@@ -37,6 +37,17 @@ public abstract class Scene {
 		return Find("Cursor_prefab(Clone)");
 	}
 
+	/// <summary>A carryable block that floats where it is put.</summary>
+	protected static GameObject Block(Vector3 position) {
+		GameObject block = Obj("block", position, null, "Movable");
+		Box(block, V(0.5f, 0.5f, 0.5f));
+		Add<Rigidbody>(block).useGravity = false;
+		Add<SetZtoZero>(block);
+		Add<ConfigurableJoint>(block);
+		Add<Movable>(block);
+		return block;
+	}
+
 	protected static void Click(Vector3 at) {
 		Point(at);
 		Press("Fire1");

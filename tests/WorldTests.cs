@@ -3,16 +3,6 @@ using Xunit;
 using static Build;
 
 public class WorldTests : Scene {
-	static GameObject Block(Vector3 position) {
-		GameObject block = Obj("block", position, null, "Movable");
-		Box(block, V(0.5f, 0.5f, 0.5f));
-		Add<Rigidbody>(block).useGravity = false;
-		Add<SetZtoZero>(block);
-		Add<ConfigurableJoint>(block);
-		Add<Movable>(block);
-		return block;
-	}
-
 	[Fact]
 	public void J13_PlayerPicksUpAndDropsABlockAndTriggersPushBlocks() {
 		Levels.L01();
