@@ -53,7 +53,7 @@ public class CutsceneTests : Scene {
 			Frames(1);
 		}
 		Input.SetAxis("Horizontal", 0);
-		Assert.NotNull(Find("MainThemeSong(Clone)"));
+		Assert.True(Find("MainThemeSong(Clone)").audio.isPlaying);
 		Assert.True(cursor.renderer.enabled);
 		Assert.True(cursor.transform.GetChild(0).renderer.enabled);
 		Assert.True(cursor.transform.GetChild(1).GetComponent<Light>().enabled);

@@ -52,20 +52,27 @@ public class RuleTests : Scene {
 	}
 
 	[Fact]
-	public void FallenTreeIgnoresTheCursorAndHelperObjects() {
-		Add<SoundPlayer>(Obj("SoundPlayer"));
-		GameObject tree = Obj("tree");
+	public void FallenTreeIgnoresThePlayerTheCursorAndHelperObjects() {
+		Levels.L01();
+		GameObject tree = Obj("tree", V(-6, 1));
 		Box(tree, V(2, 2, 2), true);
-		Add<FallenTree>(tree).thud = Sound("thud", 0.2f);
+		Add<FallenTree>(tree).thud = Sound("thud", 5);
 		Run(1);
+		Input.SetAxis("Horizontal", 1);
+		Run(1);
+		Input.SetAxis("Horizontal", 0);
+		Assert.True(Find("Player").transform.position.x > -8);
 		foreach (string tag in new[] { "Cursor", "Physics", "MoveArea", "Untagged" }) {
-			GameObject thing = Obj(tag == "Untagged" ? "StoneForcePush" : "thing", V(0, 0), null, tag);
+			GameObject thing = Obj(tag == "Untagged" ? "StoneForcePush" : "thing", V(-6, 1), null, tag);
 			Box(thing, V(1, 1, 1));
 			Add<Rigidbody>(thing).isKinematic = true;
 			Frames(1);
 			Object.Destroy(thing);
 		}
-		Assert.Null(Find("Temporary GameObject (Sound)"));
+		for (GameObject sound = Find("Temporary GameObject (Sound)"); sound; sound = Find("Temporary GameObject (Sound)")) {
+			Assert.NotEqual("thud", sound.audio.clip.name);
+			sound.name = "step";
+		}
 	}
 
 	[Fact]

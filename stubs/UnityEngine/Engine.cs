@@ -61,6 +61,9 @@ namespace UnityEngine {
 			foreach (MonoBehaviour b in behaviours.ToList()) {
 				AwakeNow(b);
 			}
+			foreach (AudioSource a in Components<AudioSource>()) {
+				AwakeNow(a);
+			}
 			foreach (MonoBehaviour b in behaviours.ToList()) {
 				if (b.awoken && !b.started && b.enabled && !b.destroyed && b.gameObject.live) {
 					b.started = true;
@@ -133,10 +136,10 @@ namespace UnityEngine {
 			}
 		}
 
-		internal static void AwakeNow(MonoBehaviour b) {
+		internal static void AwakeNow(Behaviour b) {
 			if (inFrame && !b.awoken && !b.destroyed && b.gameObject.live) {
 				b.awoken = true;
-				Call(b, "Awake", null);
+				b.Wake();
 			}
 		}
 
@@ -151,7 +154,7 @@ namespace UnityEngine {
 			}
 		}
 
-		static void Call(MonoBehaviour b, string name, object arg) {
+		internal static void Call(MonoBehaviour b, string name, object arg) {
 			Type type = b.GetType();
 			string key = type.FullName + "." + name;
 			MethodInfo m;

@@ -133,7 +133,7 @@ namespace UnityEngine {
 		public AudioClip clip;
 		float level = 1;
 		public float pitch = 1, minDistance = 1, maxDistance = 500;
-		public bool loop;
+		public bool loop, playOnAwake = true;
 		[System.NonSerialized] bool playing;
 		[System.NonSerialized] float played;
 
@@ -142,6 +142,11 @@ namespace UnityEngine {
 		public void Play() {
 			playing = true;
 			played = 0;
+		}
+		internal override void Wake() {
+			if (playOnAwake && clip != null) {
+				Play();
+			}
 		}
 		internal void Advance(float dt) { played += dt; }
 	}

@@ -45,7 +45,7 @@ namespace UnityEngine {
 			copy.name = original.name + "(Clone)";
 			copy.transform.localPosition = position;
 			copy.transform.localRotation = rotation;
-			foreach (MonoBehaviour b in copy.GetComponentsInChildren<MonoBehaviour>()) {
+			foreach (Behaviour b in copy.GetComponentsInChildren<Behaviour>()) {
 				Engine.AwakeNow(b);
 			}
 			return copy;
@@ -146,8 +146,8 @@ namespace UnityEngine {
 			}
 			var c = (Component)Activator.CreateInstance(type, true);
 			Attach(c);
-			if (c is MonoBehaviour) {
-				Engine.AwakeNow((MonoBehaviour)c);
+			if (c is Behaviour) {
+				Engine.AwakeNow((Behaviour)c);
 			}
 			return c;
 		}
@@ -201,10 +201,13 @@ namespace UnityEngine {
 
 	public class Behaviour : Component {
 		public bool enabled = true;
+		[NonSerialized] internal bool awoken;
+		internal virtual void Wake() { }
 	}
 
 	public class MonoBehaviour : Behaviour {
-		[NonSerialized] internal bool awoken, started;
+		[NonSerialized] internal bool started;
+		internal override void Wake() { Engine.Call(this, "Awake", null); }
 
 		public void StartCoroutine(IEnumerator routine) {
 			var c = new Engine.Coroutine { owner = this, routine = routine };

@@ -25,11 +25,12 @@ namespace UnityEngine {
 		internal virtual Box box { get { return new Box(transform.position, transform.lossyScale); } }
 		internal bool live { get { return !destroyed && enabled && gameObject.live; } }
 
-		// The object that carries this collider's Rigidbody or CharacterController, if any.
+		// The object whose Rigidbody (on this object or an ancestor) or CharacterController (on this object) moves this collider, if any.
 		internal GameObject body {
 			get {
+				if (GetComponent<CharacterController>()) return gameObject;
 				for (Transform t = transform; t != null; t = t.parent) {
-					if (t.GetComponent<Rigidbody>() || t.GetComponent<CharacterController>()) return t.gameObject;
+					if (t.GetComponent<Rigidbody>()) return t.gameObject;
 				}
 				return null;
 			}
