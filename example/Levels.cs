@@ -11,7 +11,7 @@ public static class Levels {
 		Engine.AddLevel("L01", L01);
 		Prefab("Cursor_prefab", CursorPrefab());
 		GameObject light = Obj("Cursor_light");
-		Add<Light>(light).enabled = false;
+		Add<Light>(light);
 		Add<CursorLight>(light);
 		Particles("sparks", light.transform);
 		Prefab("Cursor_light", light);
@@ -29,12 +29,8 @@ public static class Levels {
 		Prefab("Credits", credits);
 		Prefab("Twinkle", Add<ParticleEmitter>(Obj("Twinkle")).gameObject);
 		Prefab("Stone_particle", Add<ParticleEmitter>(Obj("Stone_particle")).gameObject);
-		GameObject block = Obj("Movable_prefab", default, null, "Movable");
-		Box(block, V(1, 1, 1));
-		Add<Rigidbody>(block);
-		Add<SetZtoZero>(block);
-		Add<Movable>(block);
-		Prefab("Movable_prefab", block);
+		Prefab("Movable_prefab", Part("Movable_prefab"));
+		Prefab("Fuel_prefab", Part("Fuel_prefab"));
 		GameObject rock = Obj("Rock_physics");
 		Add<MeshRenderer>(rock);
 		Add<Rigidbody>(rock);
@@ -46,6 +42,16 @@ public static class Levels {
 	}
 
 	static void Prefab(string name, GameObject go) { Engine.AddPrefab("_Prefabs/" + name, go); }
+
+	/// <summary>A part that the player carries: a block with a body that keeps to z 0 and gets its stone particles.</summary>
+	static GameObject Part(string name) {
+		GameObject block = Obj(name, default, null, "Movable");
+		Box(block, V(1, 1, 1));
+		Add<Rigidbody>(block);
+		Add<SetZtoZero>(block);
+		Add<Movable>(block);
+		return block;
+	}
 
 	public static GameObject CursorPrefab() {
 		GameObject cursor = Obj("Cursor_prefab", default, null, "Cursor");
@@ -64,10 +70,12 @@ public static class Levels {
 		Clips(Obj("starFall", V(0, 20, 10)), "intro_cutScene_starFall", 5);
 		GameObject ship = Obj("GrL_Ship", V(0, 0, 10));
 		Clips(ship, "intro_cutScene01", 24);
-		Add<AudioSource>(ship).clip = Sound("shipEngine", 24);
+		AudioSource engine = Add<AudioSource>(ship);
+		engine.clip = Sound("shipEngine", 24);
+		engine.playOnAwake = false;
 		Obj("hull", ship.transform.position, ship.transform);
 		Particles("jetEngine", ship.transform);
-		Add<MeshRenderer>(Obj("fadePlane", V(0, 0, -9)));
+		Add<MeshRenderer>(Obj("fadePlane", V(0, 0, -9))).material.color = new Color(0, 0, 0, 0);
 		Box(Obj("IntroText", V(0, 0), null, "IntroText"), V(6, 1, 0.2f));
 		Add<MeshRenderer>(Obj("clickHere", V(0, 0), GameObject.Find("IntroText").transform));
 		Box(Obj("IntroExit", V(0, -3), null, "IntroExit"), V(4, 1, 0.2f));

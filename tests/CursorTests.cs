@@ -58,7 +58,7 @@ public class CursorTests : Scene {
 		GameObject cursor = CursorLevel();
 		Light light = Find("Cursor_light(Clone)").GetComponent<Light>();
 		ParticleEmitter sparks = light.transform.GetChild(0).GetComponent<ParticleEmitter>();
-		Assert.True(light.enabled);
+		Assert.False(light.enabled);
 		light.intensity = 2;
 		Run(1);
 		Assert.Equal(1.5f, light.intensity, 1);
@@ -169,7 +169,13 @@ public class CursorTests : Scene {
 		Assert.All(Enumerable.Range(0, 5), i => Assert.True(stone.transform.GetChild(i).renderer.enabled));
 		Assert.Equal(6, light.intensity);
 		Click(V(6, 2));
-		Assert.Equal(V(6, 2, 1), Find("Fuel_prefab(Clone)").transform.position);
+		GameObject fuel = Find("Fuel_prefab(Clone)");
+		Assert.Equal(V(6, 0), V(fuel.transform.position.x, fuel.transform.position.z));
+		Assert.Equal("Movable", fuel.tag);
+		Assert.NotNull(fuel.GetComponent<BoxCollider>());
+		Assert.NotNull(fuel.rigidbody);
+		Assert.NotNull(fuel.GetComponent<SetZtoZero>());
+		Assert.NotNull(fuel.transform.GetChild(0).GetComponent<ParticleEmitter>());
 		Assert.Equal(new[] { 4.5f, 5, 7, 7.5f }, Every("Rock_physics(Clone)").Select(p => p.x).OrderBy(x => x));
 		Assert.NotNull(Find("water_globe_trigger"));
 		Assert.Null(Find("ancientRock"));

@@ -151,15 +151,16 @@ public class WorldTests : Scene {
 		Material mat = new Material();
 		Add<PlayerMatChangeTrigger>(look).playerMat = mat;
 		Light light = Find("Cursor_light(Clone)").GetComponent<Light>();
-		Assert.True(light.enabled);
+		Assert.False(light.enabled);
 		GameObject player = Find("Player");
 		player.transform.position = V(30, 1);
 		Frames(2);
 		Assert.Equal(9, Find("animPlane1").layer);
 		Assert.Equal(9, Find("animPlane2").layer);
-		Assert.False(light.enabled);
+		Assert.True(light.enabled);
 		Assert.Null(Find("AmbientSound"));
 		Assert.Equal(V(30, 1), Find("Ambient_cave(Clone)").transform.position);
+		Assert.True(Find("Ambient_cave(Clone)").audio.isPlaying);
 		Assert.Null(Find("cave"));
 		player.transform.position = V(40, 1);
 		Frames(2);
