@@ -131,10 +131,7 @@ public class RuleTests : Scene {
 		Press("Use");
 		Assert.Same(hitbox, second.transform.parent);
 
-		GameObject push = Obj("StoneForcePush", V(20, 5));
-		push.transform.rotation = Quaternion.Euler(0, 90, 0);
-		Box(push, V(4, 4, 4), true);
-		Add<StoneForceTrigger>(push);
+		PushTrigger();
 		GameObject leaving = Block(V(20, 5));
 		Frames(2);
 		GameObject staying = Block(V(19, 5));

@@ -48,6 +48,14 @@ public abstract class Scene {
 		return block;
 	}
 
+	/// <summary>A StoneForcePush trigger at (20, 5), 4 units wide, that pushes blocks toward +x.</summary>
+	protected static void PushTrigger() {
+		GameObject push = Obj("StoneForcePush", V(20, 5));
+		push.transform.rotation = Quaternion.Euler(0, 90, 0);
+		Box(push, V(4, 4, 4), true);
+		Add<StoneForceTrigger>(push);
+	}
+
 	protected static void Click(Vector3 at) {
 		Point(at);
 		Press("Fire1");

@@ -30,10 +30,7 @@ public class WorldTests : Scene {
 		Frames(1);
 		Assert.Equal(0, block.transform.position.z);
 
-		GameObject push = Obj("StoneForcePush", V(20, 5));
-		push.transform.rotation = Quaternion.Euler(0, 90, 0);
-		Box(push, V(4, 4, 4), true);
-		Add<StoneForceTrigger>(push);
+		PushTrigger();
 		GameObject stone = Block(V(20, 5));
 		Run(0.3f);
 		Assert.Equal(3, stone.rigidbody.velocity.x, 0);

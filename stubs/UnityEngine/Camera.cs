@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace UnityEngine {
 	public class Camera : Behaviour {
-		public float fieldOfView = 60;
+		const float fieldOfView = 60;
 
 		public static Camera main {
 			get { return Engine.Components<Camera>().FirstOrDefault(c => c.enabled && c.tag == "MainCamera"); }
