@@ -7,6 +7,7 @@ using System.Collections;
 /// </summary>
 public class Logo : MonoBehaviour {
 	float t;
+	bool waiting;
 	public bool credits;
 	Color colorStart = Color.grey;
 	Color colorEnd = Color.grey;
@@ -28,7 +29,8 @@ public class Logo : MonoBehaviour {
 		transform.renderer.material.SetColor ("_Color", Color.Lerp (colorStart, colorEnd, t * 0.25f));
 
 		// Alpha reaches exactly 1 only after the lerp factor clamps, when t >= 4.
-		if (transform.renderer.material.color.a == 1) {
+		if (!waiting && transform.renderer.material.color.a == 1) {
+			waiting = true;
 			StartCoroutine(wait());
 		}
 	}

@@ -144,6 +144,9 @@ public class Mouse : MonoBehaviour {
 					heldObject.transform.position = cursor.transform.position + new Vector3 (0, -1, 0);
 				}
 			}
+			else if (Input.GetButtonUp("Fire1") && heldObject) {
+				DropObject();
+			}
 		}
 	}
 	

@@ -61,9 +61,9 @@ public class WheelPower : MonoBehaviour {
         {
             wheelPower = wheelPower + (Mathf.Max(wheelRot, wheelLastRot) - (Mathf.Min(wheelRot, wheelLastRot)));
         }
-        if (wheelPower > 0)
+        if (wheelPower >= 10)
         {
-            // With any power the motor is set to velocity 500 and force 10.
+            // From 10 power up the motor is set to velocity 500 and force 10.
             wheelPower = Mathf.Clamp(wheelPower, 0, 1000);
             ChangeVel(500);
             ChangeForce(10);

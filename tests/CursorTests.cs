@@ -51,6 +51,15 @@ public class CursorTests : Scene {
 		Assert.NotNull(box.GetComponent<BoxCollider>());
 		Assert.True(box.rigidbody.freezeRotation);
 		Assert.Equal(ConfigurableJointMotion.Locked, box.GetComponent<ConfigurableJoint>().zMotion);
+		Point(box.transform.position);
+		Input.SetButtons("Fire1");
+		Frames(1);
+		Assert.Null(box.collider);
+		Point(V(0, 600));
+		Input.SetButtons();
+		Frames(1);
+		Assert.NotNull(box.collider);
+		Assert.NotNull(box.rigidbody);
 	}
 
 	[Fact]

@@ -61,7 +61,7 @@ public class CutsceneTests : Scene {
 		Assert.True(cursor.animation["cutScene_01"].time > 1.5f);
 		Assert.Equal("Temporary GameObject (Sound)", cursor.transform.GetChild(2).name);
 		Run(14.9f);
-		Assert.NotNull(Find("Logo(Clone)"));
+		Renderer logo = Find("Logo(Clone)").transform.GetChild(0).renderer;
 		Assert.Null(Find("Cursor_prefab(Clone)"));
 		Run(3.4f);
 		Assert.InRange(Vector3.Distance(cursor.transform.position, Find("Cursor_prefab(Clone)").transform.position), 0, 0.1f);
@@ -70,7 +70,9 @@ public class CutsceneTests : Scene {
 		Assert.Null(Find("cutScene01_trigger"));
 		Frames(1);
 		Assert.InRange(Find("Monster").transform.eulerAngles.y, 139.9f, 230.1f);
-		Run(15.2f);
+		Run(9.3f);
+		Assert.Equal(0, logo.material.color.a);
+		Run(5.9f);
 		Assert.Null(Find("Logo(Clone)"));
 	}
 }

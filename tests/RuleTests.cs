@@ -30,6 +30,8 @@ public class RuleTests : Scene {
 		}
 		Assert.Equal(0, power.wheelPower);
 		Assert.Equal(0, wheel.audio.volume);
+		Turn(wheel, 335, 335, 1);
+		Assert.Equal(5, power.wheelPower);
 		float velocity = wheel.hingeJoint.motor.targetVelocity;
 		Run(1);
 		Assert.InRange(wheel.hingeJoint.motor.targetVelocity, 0, velocity / 2);
