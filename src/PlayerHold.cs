@@ -7,7 +7,7 @@ public class PlayerHold : MonoBehaviour {
 	public bool holdingObject;
 
 	private void OnTriggerEnter(Collider other) {
-		if (other.gameObject.tag == "Movable" || other.gameObject.tag == "Both" && objectInTrigger == null) {
+		if ((other.gameObject.tag == "Movable" || other.gameObject.tag == "Both") && objectInTrigger == null) {
 			objectInTrigger = other.gameObject.transform;
 		}
 	}

@@ -115,23 +115,17 @@ public class RuleTests : Scene {
 		Assert.Equal("Movable", part.tag);
 	}
 	[Fact]
-	public void WithTwoBlocksTheHitboxKeepsTheOneInReachAndThePushSwitchesOnlyTheLeavingOnesParticles() {
+	public void WithTwoBlocksTheHitboxKeepsTheFirstInReachAndThePushSwitchesOnlyTheLeavingOnesParticles() {
 		Levels.L01();
-		Transform player = Find("Player").transform, hitbox = Find("Hitbox_player").transform;
-		Block(V(-9, 1.5f));
-		GameObject second = Block(V(-6, 1.5f));
+		Transform hitbox = Find("Hitbox_player").transform;
+		GameObject first = Block(V(-9, 1.5f)), second = Block(V(-6, 1.5f));
 		Frames(2);
-		Press("Use");
-		player.position = V(-7, 1);
+		second.transform.position = V(-9, 1.5f);
+		Frames(1);
+		second.transform.position = V(-6, 1.5f);
 		Frames(1);
 		Press("Use");
-		Press("Use");
-		Assert.Same(hitbox, second.transform.parent);
-		player.position = V(-3, 1);
-		Frames(1);
-		Press("Use");
-		Press("Use");
-		Assert.Same(hitbox, second.transform.parent);
+		Assert.Same(hitbox, first.transform.parent);
 
 		PushTrigger();
 		GameObject leaving = Block(V(20, 5));
