@@ -27,8 +27,8 @@ public class CameraSwitchTrigger : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		Pos = new Vector3(cameraPos.position.x, cameraPos.position.y, cameraPos.position.z);
-		heightPos = new Vector3(cameraPos.position.x, cameraPos.position.y, cameraPos.position.z);
+		Pos = cameraPos.position;
+		heightPos = cameraPos.position;
 		
 		fadePlane = GameObject.Find("introFadePlane").transform;
 		
@@ -92,8 +92,7 @@ public class CameraSwitchTrigger : MonoBehaviour {
 			
 			// Only heightPos is the target, so horizontal shifts from Pos reach the camera on the
 			// next height update.
-			Vector3 lerpPos = Vector3.Lerp(cameraPos.position, heightPos, Time.deltaTime * 2f);
-			cameraPos.position = new Vector3(lerpPos.x, lerpPos.y, lerpPos.z);
+			cameraPos.position = Vector3.Lerp(cameraPos.position, heightPos, Time.deltaTime * 2f);
 		}
 		
 	}

@@ -20,7 +20,7 @@ public class CursorLight : MonoBehaviour {
 		cursorLight = transform.GetComponent<Light>();
 		ToggleLight();
 		
-		part = (ParticleEmitter)transform.GetChild(0).GetComponent<ParticleEmitter>();
+		part = transform.GetChild(0).GetComponent<ParticleEmitter>();
 	}
 	
 	// Update is called once per frame

@@ -14,7 +14,7 @@ public class GlowWorm : MonoBehaviour {
 	
 	// Use this for initialization
 	void Start () {
-		part = (ParticleEmitter)transform.GetChild(0).GetComponent<ParticleEmitter>();
+		part = transform.GetChild(0).GetComponent<ParticleEmitter>();
 		glow = gameObject.GetComponent<Light>();
 	}
 	

@@ -7,7 +7,7 @@ public class ReverseNormals : MonoBehaviour {
 	/// together.
 	/// </summary>
 	void Start () {
-		MeshFilter filter = GetComponent(typeof(MeshFilter)) as MeshFilter;
+		MeshFilter filter = GetComponent<MeshFilter>();
 		if (filter != null) {
 			Mesh mesh = filter.mesh;
 			Vector3[] normals = mesh.normals;

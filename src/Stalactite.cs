@@ -37,7 +37,7 @@ public class Stalactite : MonoBehaviour {
     /// </summary>
     public void stopFall()
     {
-        transform.rigidbody.useGravity = false; ;
+        transform.rigidbody.useGravity = false;
         transform.rigidbody.isKinematic = true;
         BoxCollider bc = transform.GetComponent<BoxCollider>();
         bc.size = new Vector3(bc.size.x,bc.size.y, 0.2f);
