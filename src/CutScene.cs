@@ -15,7 +15,7 @@ public class CutScene : MonoBehaviour {
 	
 	public GameObject playableCursor;
 	
-	PlayerMovement playerT;
+	PlayerMovement playerMoveScript;
 	
 	EyesLookAt eyesScript;
 	
@@ -25,7 +25,7 @@ public class CutScene : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 	
-		playerT = GameObject.Find("Player").GetComponent<PlayerMovement>();
+		playerMoveScript = GameObject.Find("Player").GetComponent<PlayerMovement>();
 		eyesScript = GameObject.Find("Monster").GetComponent<EyesLookAt>();
 		soundPlayer = GameObject.Find("SoundPlayer").GetComponent<SoundPlayer>();
 		
@@ -39,7 +39,7 @@ public class CutScene : MonoBehaviour {
 		if (cursor.animation["cutScene_01"].normalizedTime >= .99 && cutScene01 == false) {
 			playableCursor = (GameObject)Instantiate(Resources.Load("_Prefabs/Cursor_prefab"), cursor.position, cursor.rotation);
 			cutScene01 = true;
-			playerT.canControl = true;
+			playerMoveScript.canControl = true;
 			eyesScript.FindCursor();
 			if(cursor.parent){
 				Destroy(cursor.parent.gameObject);
@@ -52,7 +52,7 @@ public class CutScene : MonoBehaviour {
 		// onceCheck keeps the cutscene from starting again if the player leaves and comes back in
 		// before it ends.
 		if(other.collider.tag == "Player" && onceCheck == false){
-			playerT.canControl = false;
+			playerMoveScript.canControl = false;
 			animObject = cursor;
 			PlayAnim("cutScene_01");
 			StartCoroutine(spawnLogo());
@@ -78,7 +78,7 @@ public class CutScene : MonoBehaviour {
 	IEnumerator spawnLogo(){
 		// The logo is timed to appear 16.4 seconds into the cutscene.
 		yield return new WaitForSeconds(16.4f);
-		Instantiate(Resources.Load("_Prefabs/Logo"), new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y + 3, playerT.transform.position.z - 5), transform.rotation);
+		Instantiate(Resources.Load("_Prefabs/Logo"), new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y + 3, playerMoveScript.transform.position.z - 5), transform.rotation);
 	}
 	
 	IEnumerator soundIE(){

@@ -2,10 +2,10 @@ using UnityEngine;
 
 public class KillTrigger : MonoBehaviour {
 
-	private PlayerMovement Player;
+	private PlayerMovement playerMovement;
 	
 	void Start () {
-		Player = GameObject.Find("Player").GetComponent<PlayerMovement>();
+		playerMovement = GameObject.Find("Player").GetComponent<PlayerMovement>();
 	}
 
 	/// <summary>
@@ -13,7 +13,7 @@ public class KillTrigger : MonoBehaviour {
 	/// </summary>
 	private void OnTriggerEnter(Collider other) {
 		if (other.tag == "Player") {
-			Player.Spawn ();
+			playerMovement.Spawn ();
 		}
 		else if (other.tag == "Stalactite") {
 			other.GetComponent<Stalactite>().stopFall ();

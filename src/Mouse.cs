@@ -26,7 +26,7 @@ public class Mouse : MonoBehaviour {
 	
 	float pushForce;
 	
-	CutScene cutScene01done;
+	CutScene cutScene;
 	int rockHP;
 	int ancientRockHP;
 	
@@ -36,7 +36,7 @@ public class Mouse : MonoBehaviour {
 	
 	void Start () {
 		Screen.showCursor = false;
-		cutScene01done = GameObject.Find("cutScene01_trigger").GetComponent<CutScene>();
+		cutScene = GameObject.Find("cutScene01_trigger").GetComponent<CutScene>();
 		camScript = GameObject.Find("moveArea").GetComponent<CameraSwitchTrigger>();
 		
 		soundPlayer = GameObject.Find("SoundPlayer").GetComponent<SoundPlayer>();
@@ -67,8 +67,8 @@ public class Mouse : MonoBehaviour {
 			Instantiate(Resources.Load("_Prefabs/Cursor_light"), transform.position, transform.rotation); 
 			particle = cursor.transform.GetChild (0).GetComponent<ParticleEmitter>();
 		}
-		else if (cursor == null && cutScene01done != null && cutScene01done.cutScene01) {
-			cursor = cutScene01done.playableCursor.gameObject;
+		else if (cursor == null && cutScene != null && cutScene.cutScene01) {
+			cursor = cutScene.playableCursor.gameObject;
 			Instantiate(Resources.Load("_Prefabs/Cursor_light"), transform.position, transform.rotation); 
 			particle = cursor.transform.GetChild (0).GetComponent<ParticleEmitter>();
 		}

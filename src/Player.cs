@@ -20,7 +20,7 @@ public class Player : MonoBehaviour
     Transform activePlatform;
     Vector3 activeLocalPlatformPoint;
     Vector3 activeGlobalPlatformPoint;
-    Vector3 lastPlatformVeclocity;
+    Vector3 lastPlatformVelocity;
 
     public bool canControl = true;
 
@@ -57,7 +57,7 @@ public class Player : MonoBehaviour
             // v = sqrt(2·h·g); height 1.5 and gravity 60 give sqrt(180), about 13.4 upward.
             movement.verticalSpeed = CalculateJumpVerticalSpeed(jump.height);
             // Take-off inherits the platform's velocity.
-            movement.inAirVelocity = lastPlatformVeclocity;
+            movement.inAirVelocity = lastPlatformVelocity;
             SendMessage("DidJump", SendMessageOptions.DontRequireReceiver);
         }
     }
@@ -187,10 +187,10 @@ public class Player : MonoBehaviour
             Vector3 moveDistance = newGlobalPlatformPoint - activeGlobalPlatformPoint;
             transform.position = transform.position + moveDistance;
             // Platform velocity is kept so a jump can inherit it.
-            lastPlatformVeclocity = (newGlobalPlatformPoint - activeGlobalPlatformPoint) / Time.deltaTime;
+            lastPlatformVelocity = (newGlobalPlatformPoint - activeGlobalPlatformPoint) / Time.deltaTime;
         }
         else {
-            lastPlatformVeclocity = Vector3.zero;
+            lastPlatformVelocity = Vector3.zero;
         }
         // OnControllerColliderHit sets this again during Move if the player lands on something.
         activePlatform = null;
