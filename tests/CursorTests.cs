@@ -16,7 +16,7 @@ public class CursorTests : Scene {
 	}
 
 	[Fact]
-	public void J7_CursorFollowsTheMouseClicksAndDragsABox() {
+	public void CursorFollowsTheMouseClicksAndDragsABox() {
 		GameObject cursor = CursorLevel();
 		Find("Cursor_light(Clone)").name = "first light";
 		Point(V(5, 3));
@@ -63,7 +63,7 @@ public class CursorTests : Scene {
 	}
 
 	[Fact]
-	public void J8_CursorLightFadesAndDrainsGlowWorms() {
+	public void CursorLightFadesAndDrainsGlowWorms() {
 		GameObject cursor = CursorLevel();
 		Light light = Find("Cursor_light(Clone)").GetComponent<Light>();
 		ParticleEmitter sparks = light.transform.GetChild(0).GetComponent<ParticleEmitter>();
@@ -93,7 +93,7 @@ public class CursorTests : Scene {
 	}
 
 	[Fact]
-	public void J9_MonsterTurnsIntoABlock() {
+	public void MonsterTurnsIntoABlock() {
 		CursorLevel();
 		GameObject monster = Obj("monsterBox", V(4, 2), null, "Monster");
 		Box(monster, V(2, 2, 2));
@@ -116,7 +116,7 @@ public class CursorTests : Scene {
 	}
 
 	[Fact]
-	public void J10_RockCracksTwiceThenBreaks() {
+	public void RockCracksTwiceThenBreaks() {
 		CursorLevel();
 		GameObject ground = Obj("fadeGround", V(4, 0));
 		Box(ground, V(4, 1, 1));
@@ -153,7 +153,7 @@ public class CursorTests : Scene {
 	}
 
 	[Fact]
-	public void J11_AncientRockOpensTheWaterGlobe() {
+	public void AncientRockOpensTheWaterGlobe() {
 		CursorLevel();
 		GameObject parent = Obj("ancientRock", V(6, 2));
 		GameObject stone = Obj("stone", V(6, 2), parent.transform, "AncientStone");
@@ -191,7 +191,7 @@ public class CursorTests : Scene {
 	}
 
 	[Fact]
-	public void J12_StalactiteFallsIntoTheKillZoneAndRocksDouseTheirParticles() {
+	public void StalactiteFallsIntoTheKillZoneAndRocksDouseTheirParticles() {
 		CursorLevel();
 		GameObject stalactite = Obj("stalactite", V(4, 8), null, "Stalactite");
 		BoxCollider slab = Box(stalactite, V(1, 2, 1));

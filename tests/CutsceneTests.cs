@@ -4,7 +4,7 @@ using static Build;
 
 public class CutsceneTests : Scene {
 	[Fact]
-	public void J1_TitleScreenPlaysTheIntroAndLoadsTheLevel() {
+	public void TitleScreenPlaysTheIntroAndLoadsTheLevel() {
 		MyGameManager.checkPoint = 3;
 		Engine.LoadLevel("Menu");
 		Frames(1);
@@ -43,7 +43,7 @@ public class CutsceneTests : Scene {
 	}
 
 	[Fact]
-	public void J6_OpeningCutsceneBringsTheCursor() {
+	public void OpeningCutsceneBringsTheCursor() {
 		Levels.L01();
 		PlayerMovement player = Find("Player").GetComponent<PlayerMovement>();
 		GameObject cursor = Find("Cursor_anim");

@@ -34,7 +34,7 @@ public class EndingTests : Scene {
 	}
 
 	[Fact]
-	public void J14_SocketsFilledTheShipFliesAndTheCreditsLoadTheMenu() {
+	public void SocketsFilledTheShipFliesAndTheCreditsLoadTheMenu() {
 		GameObject cursor = CursorLevel();
 		Object.Instantiate(Resources.Load("_Prefabs/MainThemeSong"), V(0, 0), Quaternion.identity);
 		Add<AudioSource>(Obj("AmbientSound"));

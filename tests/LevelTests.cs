@@ -8,7 +8,7 @@ public class LevelTests : Scene {
 	}
 
 	[Fact]
-	public void J4_CheckpointsKeepTheFurthestAndTheKillTriggerRespawns() {
+	public void CheckpointsKeepTheFurthestAndTheKillTriggerRespawns() {
 		Levels.L01();
 		Trigger("Checkpoint2", V(20, 1));
 		Trigger("Checkpoint1", V(30, 1));
@@ -46,7 +46,7 @@ public class LevelTests : Scene {
 	}
 
 	[Fact]
-	public void J5_CameraFadesInMovesAScreenAndSpawnsTheDebugCursor() {
+	public void CameraFadesInMovesAScreenAndSpawnsTheDebugCursor() {
 		Levels.L01();
 		CameraSwitchTrigger camSwitch = Find("moveArea").GetComponent<CameraSwitchTrigger>();
 		camSwitch.Debug = true;

@@ -11,7 +11,7 @@ public class MovementTests : Scene {
 	}
 
 	[Fact]
-	public void J2_PlayerWalksRunsStopsAndJumps() {
+	public void PlayerWalksRunsStopsAndJumps() {
 		Levels.L01();
 		GameObject player = Find("Player");
 		Input.SetAxis("Horizontal", 1);
@@ -47,7 +47,7 @@ public class MovementTests : Scene {
 	}
 
 	[Fact]
-	public void J2_PlatformCarriesThePlayerAndNoControlIgnoresInput() {
+	public void PlatformCarriesThePlayerAndNoControlIgnoresInput() {
 		Levels.L01();
 		GameObject player = Find("Player");
 		GameObject platform = Obj("platform", V(30, 5));
@@ -91,7 +91,7 @@ public class MovementTests : Scene {
 	}
 
 	[Fact]
-	public void J3_OtherControllerWalksJumpsHigherWhenHeldAndSpawns() {
+	public void OtherControllerWalksJumpsHigherWhenHeldAndSpawns() {
 		GameObject player = OtherPlayer();
 		Frames(2);
 		Assert.Equal(V(2, 1, 0), player.transform.position);

@@ -16,7 +16,7 @@ public class SceneryTests : Scene {
 	}
 
 	[Fact]
-	public void J18_SceneryAnimatesItself() {
+	public void SceneryAnimatesItself() {
 		AnimationScript plane = Plane(new AnimationScript.Animation("Idle", new[] { 0, 1 }, 0.1f), new AnimationScript.Animation("Walk", new[] { 2, 3 }, 0.1f));
 		GameObject ray = Obj("godray");
 		Add<MeshRenderer>(ray);

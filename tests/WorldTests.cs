@@ -4,7 +4,7 @@ using static Build;
 
 public class WorldTests : Scene {
 	[Fact]
-	public void J13_PlayerPicksUpAndDropsABlockAndTriggersPushBlocks() {
+	public void PlayerPicksUpAndDropsABlockAndTriggersPushBlocks() {
 		Levels.L01();
 		GameObject block = Block(V(-9, 1.5f));
 		Frames(2);
@@ -42,7 +42,7 @@ public class WorldTests : Scene {
 	}
 
 	[Fact]
-	public void J15_WheelPowersTheElevatorRopeAndSmallWheel() {
+	public void WheelPowersTheElevatorRopeAndSmallWheel() {
 		GameObject wheel = Obj("wheel", V(0, 0));
 		Add<HingeJoint>(wheel);
 		Add<AudioSource>(wheel).volume = 0;
@@ -88,7 +88,7 @@ public class WorldTests : Scene {
 	}
 
 	[Fact]
-	public void J16_SoundsThudsAndTheThemeFade() {
+	public void SoundsThudsAndTheThemeFade() {
 		GameObject sounds = Obj("SoundPlayer");
 		SoundPlayer player = Add<SoundPlayer>(sounds);
 		GameObject source = Obj("source", V(3, 4));
@@ -137,7 +137,7 @@ public class WorldTests : Scene {
 	}
 
 	[Fact]
-	public void J17_CaveAndMaterialTriggers() {
+	public void CaveAndMaterialTriggers() {
 		CursorLevel();
 		Add<AudioSource>(Obj("AmbientSound"));
 		GameObject cave = Obj("cave", V(30, 1));
